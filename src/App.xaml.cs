@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace GWCustomAppGeneratorForSushiSensor
+{
+    public partial class App : Application
+    {
+    }
+}
