@@ -41,6 +41,11 @@ namespace GWCustomAppGeneratorForSushiSensor
             }
             catch (Exception e)
             {
+                // A partial archive would make every retry fail the existing-archive check.
+                if (File.Exists(pathinfo.ComponentDirectory + ".tar.gz"))
+                {
+                    File.Delete(pathinfo.ComponentDirectory + ".tar.gz");
+                }
                 MessageBox.Show(Resources.CreateComponentErr + "\n" + e.Message, Resources.Error);
                 return false;
             }

@@ -29,7 +29,7 @@ namespace GWCustomAppGeneratorForSushiSensor
             catch (Exception e)
             {
                 // The message resource takes the component folder as its {0} argument.
-                MessageBox.Show(string.Format(Resources.DelFolderErr + "\n\n" + e.Message, pathinfo.ComponentDirectory), Resources.Error);
+                MessageBox.Show(string.Format(Resources.DelFolderErr, pathinfo.ComponentDirectory) + "\n\n" + e.Message, Resources.Error);
                 return false;
             }
             return true;
