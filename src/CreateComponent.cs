@@ -18,9 +18,9 @@ namespace GWCustomAppGeneratorForSushiSensor
         {
             try
             {
-                using (Stream inStream = new FileStream(pathinfo.ComponentDirectory + ".tar.gz", FileMode.Create, FileAccess.Write, FileShare.None))
+                using (Stream outStream = new FileStream(pathinfo.ComponentDirectory + ".tar.gz", FileMode.Create, FileAccess.Write, FileShare.None))
                 {
-                    using (GZipOutputStream gzipStream = new GZipOutputStream(inStream))
+                    using (GZipOutputStream gzipStream = new GZipOutputStream(outStream))
                     {
                         // Level 1 is the fastest gzip setting; the files are small text files.
                         gzipStream.SetLevel(1);

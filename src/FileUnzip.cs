@@ -16,9 +16,9 @@ namespace GWCustomAppGeneratorForSushiSensor
         {
             try
             {
-                using (var ziParchive = ZipFile.OpenRead("lorawan-app-connect-master.zip"))
+                using (var zipArchive = ZipFile.OpenRead("lorawan-app-connect-master.zip"))
                 {
-                    var entry = ziParchive.Entries.Where(e => e.FullName.EndsWith("app-connect.py", StringComparison.OrdinalIgnoreCase)).First();
+                    var entry = zipArchive.Entries.Where(e => e.FullName.EndsWith("app-connect.py", StringComparison.OrdinalIgnoreCase)).First();
                     // ExtractToFile fails if the target already exists, so the temp folder must
                     // have been cleaned first.
                     entry.ExtractToFile("Temp\\" + "app-connect.py");
@@ -40,9 +40,9 @@ namespace GWCustomAppGeneratorForSushiSensor
         {
             try
             {
-                using (var ziParchive = ZipFile.OpenRead("custom-app-sdk-12-12-2017.zip"))
+                using (var zipArchive = ZipFile.OpenRead("custom-app-sdk-12-12-2017.zip"))
                 {
-                    var entry = ziParchive.Entries.Where(e => e.FullName.EndsWith("AppTarTemplate.tar", StringComparison.OrdinalIgnoreCase)).First();
+                    var entry = zipArchive.Entries.Where(e => e.FullName.EndsWith("AppTarTemplate.tar", StringComparison.OrdinalIgnoreCase)).First();
                     entry.ExtractToFile(templatePath);
                 }
             }

@@ -13,14 +13,14 @@ namespace GWCustomAppGeneratorForSushiSensor
         /// Both paths are relative to the temp folder, which DirectoryClean recreates empty before
         /// each run.
         /// </summary>
-        const string templaterPath = PathInfo.TempDirectory + "\\" + "AppTarTemplate.tar";
+        const string templateTarPath = PathInfo.TempDirectory + "\\" + "AppTarTemplate.tar";
         const string templateDirectory = PathInfo.TempDirectory + "\\" + "AppTarTemplate";
 
         public static bool excute(PathInfo pathinfo, MainWindow mw)
         {
             // Order matters: the tar must be extracted before Start and manifest.json can be read
             // from the template folder.
-            if(!FileUnzip.manifestFile(templaterPath))
+            if(!FileUnzip.manifestFile(templateTarPath))
             {
                 return false;
             }
@@ -57,7 +57,7 @@ namespace GWCustomAppGeneratorForSushiSensor
         {
             try
             {
-                using (FileStream fs = File.OpenRead(templaterPath))
+                using (FileStream fs = File.OpenRead(templateTarPath))
                 {
                     using (TarArchive tarArchive = TarArchive.CreateInputTarArchive(fs))
                     {
