@@ -21,7 +21,7 @@ namespace GWCustomAppGeneratorForSushiSensor
                     var entry = zipArchive.Entries.Where(e => e.FullName.EndsWith("app-connect.py", StringComparison.OrdinalIgnoreCase)).First();
                     // ExtractToFile fails if the target already exists, so the temp folder must
                     // have been cleaned first.
-                    entry.ExtractToFile("Temp\\" + "app-connect.py");
+                    entry.ExtractToFile(PathInfo.originalProgramPath);
                 }
             }
             catch (Exception e)

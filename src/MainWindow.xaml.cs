@@ -17,7 +17,7 @@ namespace GWCustomAppGeneratorForSushiSensor
             Title = attribute.Title + " " + getVersion();
             // All bundled zips, the XML file and the license files are opened by relative path, so
             // the working directory is set to the exe folder.
-            Environment.CurrentDirectory = (Path.GetDirectoryName(Assembly.GetEntryAssembly().Location));
+            Environment.CurrentDirectory = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
         }
 
         void AutoCreateCompornent()
@@ -48,7 +48,7 @@ namespace GWCustomAppGeneratorForSushiSensor
         {
             Version version = Assembly.GetExecutingAssembly().GetName().Version;
             string result = "";
-            if (version != (Version)null)
+            if (version != null)
             {
                 string str = version.ToString(3);
                 if (str != null && str.Length > 0)

@@ -100,8 +100,7 @@ namespace GWCustomAppGeneratorForSushiSensor
             // Any Type other than Add or Replacement stops the whole run and nothing is written.
             foreach (XElement item in xml.Elements("Item"))
             {
-                string element = item.Element("Type").Value;
-                switch (element)
+                switch (item.Element("Type").Value)
                 {
                     case "Add":
                         original = AddCustomApp(original, item);
