@@ -16,9 +16,10 @@ namespace GWCustomAppGeneratorForSushiSensor
         /// </summary>
         public static bool excute(PathInfo pathinfo)
         {
+            string archivePath = pathinfo.ComponentDirectory + ".tar.gz";
             try
             {
-                using (Stream outStream = new FileStream(pathinfo.ComponentDirectory + ".tar.gz", FileMode.Create, FileAccess.Write, FileShare.None))
+                using (Stream outStream = new FileStream(archivePath, FileMode.Create, FileAccess.Write, FileShare.None))
                 {
                     using (GZipOutputStream gzipStream = new GZipOutputStream(outStream))
                     {
@@ -42,9 +43,9 @@ namespace GWCustomAppGeneratorForSushiSensor
             catch (Exception e)
             {
                 // A partial archive would make every retry fail the existing-archive check.
-                if (File.Exists(pathinfo.ComponentDirectory + ".tar.gz"))
+                if (File.Exists(archivePath))
                 {
-                    File.Delete(pathinfo.ComponentDirectory + ".tar.gz");
+                    File.Delete(archivePath);
                 }
                 MessageBox.Show(Resources.CreateComponentErr + "\n" + e.Message, Resources.Error);
                 return false;
